@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// MAX is a count marker, not a stance.
+/// </summary>
+public enum Stance {standing, crouching, MAX}
