@@ -4,5 +4,5 @@ using UnityEngine;
 /// Behaviour modes for enemy AI.
 /// </summary>
 public enum AIEnemyBehaviorState {
-    run_towards_player, stand_still, crouch_still, bounce_from_player_impact, dying_lol, run_left_really_fast, frozen
+    undefined, run_towards_player, stand_still, crouch_still, bounce_from_player_impact, dying_lol, run_left_really_fast, frozen
 }

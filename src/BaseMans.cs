@@ -130,6 +130,14 @@ public partial class BaseMans : MonoBehaviour {
 		
 	}
 	
+	public virtual void GetShotOriginAndDirection(ref Vector3 vOrigin, ref Vector2 vDirection) {
+		Vector2 vOffset = ProjectileOriginOffset;
+		if(!bFacingRight) {
+			vOffset.x *= -1;
+		}
+		vOrigin = this.transform.position + (Vector3)vOffset;
+		vDirection = new Vector2(bFacingRight ? 1 : -1, 0);
+	}
 	
 	// collisions
 	public virtual void OnCollisionEnter2D(Collision2D coll) {

@@ -105,10 +105,10 @@ public class InputManager : MonoBehaviour
 			pressedThisFrameCommands[iCommandsPressed] = false;
 		}
 
-		commandsDown[(int)InputTypes.up_trigger]	= (joystickY > 0.5f) || Input.GetKey(KeyCode.UpArrow) || Input.GetKey(KeyCode.W);
-		commandsDown[(int)InputTypes.down_trigger]	= (joystickY < -0.5f) || Input.GetKey(KeyCode.DownArrow) || Input.GetKey(KeyCode.S);
-		commandsDown[(int)InputTypes.left_trigger]	= (joystickX < -0.5f) || Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A);
-		commandsDown[(int)InputTypes.right_trigger]	= (joystickX > 0.5f) || Input.GetKey(KeyCode.RightArrow) || Input.GetKey(KeyCode.D);
+		commandsDown[(int)InputTypes.up]	= (joystickY > 0.5f) || Input.GetKey(KeyCode.UpArrow) || Input.GetKey(KeyCode.W);
+		commandsDown[(int)InputTypes.down]	= (joystickY < -0.5f) || Input.GetKey(KeyCode.DownArrow) || Input.GetKey(KeyCode.S);
+		commandsDown[(int)InputTypes.left]	= (joystickX < -0.5f) || Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A);
+		commandsDown[(int)InputTypes.right]	= (joystickX > 0.5f) || Input.GetKey(KeyCode.RightArrow) || Input.GetKey(KeyCode.D);
 
 		commandsDown[(int)InputTypes.a]	    = Input.GetButton("Jump");
 		commandsDown[(int)InputTypes.x]		= Input.GetButton("Fire1") || Input.GetKey(KeyCode.X) || Input.GetKey(KeyCode.RightShift) || Input.GetKey (KeyCode.Space);
@@ -116,18 +116,18 @@ public class InputManager : MonoBehaviour
 		commandsDown[(int)InputTypes.b]     = Input.GetButton("Fire3") || Input.GetKey(KeyCode.Z) || Input.GetKey(KeyCode.RightAlt);
 
 		bool bIdling = true;
-		// Walks the enum range from up_trigger to left_trigger and assumes the four directions sit
+		// Walks the enum range from up to left and assumes the four directions sit
 		// together there.
-		for ( int checkFIDLE = (int)InputTypes.up_trigger; checkFIDLE <= (int)InputTypes.left_trigger; checkFIDLE += 1)
+		for ( int checkFIDLE = (int)InputTypes.up; checkFIDLE <= (int)InputTypes.left; checkFIDLE += 1)
 		{
 			if ( commandsDown[checkFIDLE] == true)
 			{
 				bIdling = false;
 			}
 		}
-		// FIDLE goes true when no direction is held, so returning to idle also counts as a fresh
+		// NO_INPUT goes true when no direction is held, so returning to idle also counts as a fresh
 		// press and enters the history.
-		commandsDown[(int)InputTypes.FIDLE] = bIdling;
+		commandsDown[(int)InputTypes.NO_INPUT] = bIdling;
 
 
 		for ( int i = 0; i < 9; i += 1)
