@@ -132,7 +132,7 @@ namespace UnityEngine {
 			foreach(var pair in map) {
 				for(Type t = pair.Key.GetType(); t != typeof(Component) && t != typeof(GameObject); t = t.BaseType) {
 					foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						if(!f.IsNotSerialized) {
+						if(!f.IsDefined(typeof(NonSerializedAttribute), false)) {
 							object value = f.GetValue(pair.Key);
 							f.SetValue(pair.Value, value is Object o && map.TryGetValue(o, out Object copy) ? copy : value);
 						}
