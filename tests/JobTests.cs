@@ -122,13 +122,20 @@ public class JobTests {
 		Rigidbody2D shot = Assert.Single(Play.Named("PlayerShot(Clone)")).GetComponent<Rigidbody2D>();
 		Assert.Equal(20f, shot.velocity.x, 3);
 		Assert.Equal(0f, shot.velocity.y);
+		Host.Run("RightArrow 120");
+		Host.Run("LeftArrow");
+		Host.Run("LeftControl");
+		Host.Run("");
+		shot = Assert.Single(Play.Named("PlayerShot(Clone)")).GetComponent<Rigidbody2D>();
+		Assert.True(shot.velocity.x < 0f);
+		Assert.Equal(player.transform.position.x - 1f, shot.transform.position.x - shot.velocity.x * 0.02f, 3);
 		Host.Run(" 120");
 		player.fFrustration = 40f;
 		Host.Run("LeftControl");
 		Host.Run("");
 		Rigidbody2D[] shots = Play.Named("PlayerShot(Clone)").Select(g => g.GetComponent<Rigidbody2D>()).ToArray();
 		Assert.Equal(3, shots.Length);
-		Assert.Single(shots, s => s.velocity.x < 0f);
+		Assert.Single(shots, s => s.velocity.x > 0f);
 		Assert.Equal(2, shots.Count(s => s.velocity.y != 0f));
 	}
 }
