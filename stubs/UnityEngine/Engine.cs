@@ -8,7 +8,7 @@ using System.Runtime.ExceptionServices;
 
 namespace UnityEngine {
 	public static class Engine {
-		public static int frame;
+		internal static int frame;
 		public static bool quit;
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static string pendingLevel;
@@ -43,7 +43,7 @@ namespace UnityEngine {
 			build();
 		}
 
-		internal static IEnumerable<GameObject> Live() {
+		internal static List<GameObject> Live() {
 			return objects.Where(g => g.InScene && g.activeInHierarchy).ToList();
 		}
 
@@ -69,7 +69,7 @@ namespace UnityEngine {
 				}
 			}
 			SendToStarted("FixedUpdate");
-			Physics2D.Step(Live().SelectMany(g => g.components.OfType<Collider2D>()).ToList());
+			Physics2D.Step(Live());
 			SendToStarted("Update");
 			GUI.drawn.Clear();
 			SendToStarted("OnGUI");

@@ -108,11 +108,12 @@ namespace UnityEngine {
 		}
 
 		/// <summary>One step: forces and gravity into velocity, velocity into position, static solids push out, and new contacts are told.</summary>
-		internal static void Step(List<Collider2D> colliders) {
+		internal static void Step(List<GameObject> live) {
+			List<Collider2D> colliders = live.SelectMany(g => g.components.OfType<Collider2D>()).ToList();
 			foreach(Collider2D c in colliders) {
 				c.bottomBeforeStep = c.min.y;
 			}
-			foreach(Rigidbody2D b in Engine.Live().SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList()) {
+			foreach(Rigidbody2D b in live.SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList()) {
 				b.velocity += (b.force + new Vector2(0f, -9.81f) * b.gravityScale) * Time.deltaTime;
 				b.force = Vector2.zero;
 				b.transform.position += (Vector3)(b.velocity * Time.deltaTime);
