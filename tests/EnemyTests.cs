@@ -64,13 +64,13 @@ public class EnemyTests {
 		Assert.True(player.bIAmDead);
 		Assert.Equal(GameState.waiting_for_game_over, Play.Manager.currentGameState);
 		Assert.Contains("GAME OVER", Host.Run(" 210"));
-		Assert.Contains("Killed in the name of Men's Rights.", Play.Drawn);
+		Assert.Contains("The legend will never die.", Play.Drawn);
 		Assert.True(player == null);
 		Host.Run("Space");
 		Assert.Equal(GameState.game_over, Play.Manager.currentGameState);
 		Host.Run(" 150");
 		Host.Run("Space");
-		Assert.Contains("WRECKBEARD", Host.Run(""));
+		Assert.Contains("Gamepad A or Space to Alpha Up!", Host.Run(""));
 	}
 
 	[Fact]

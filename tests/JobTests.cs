@@ -8,7 +8,7 @@ public class JobTests {
 	public void Boot_MakesOneGameManagerAndDrawsTheTitle() {
 		Play.Title();
 		Assert.Equal(GameState.title_screen, Play.Manager.currentGameState);
-		Assert.Contains("WRECKBEARD", Play.Drawn);
+		Assert.Contains("Gamepad A or Space to Alpha Up!", Play.Drawn);
 		GameObject copy = Object.Instantiate(Resources.Load<GameObject>("Prefabs/GameManager"));
 		Host.Run("");
 		Assert.True(copy == null);
