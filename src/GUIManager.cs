@@ -62,7 +62,8 @@ public class GUIManager : MonoBehaviour
 	{
 		myStyle.fontSize = 18;
 
-		fWarningTimer += Time.smoothDeltaTime;
+		if ( Event.current.type == EventType.Repaint )
+			fWarningTimer += Time.smoothDeltaTime;
 		// Keeps fWarningTimer cycling in 0..1 seconds, driving the ethics blink and the title
 		// prompt colour.
 		if ( fWarningTimer > 1)
@@ -83,10 +84,11 @@ public class GUIManager : MonoBehaviour
 		}
 
 		// The hall banner shows only while GameManager's countdown is running; OnGUI may run
-		// several times a frame, so it drains faster than real time.
+		// several times a frame, so it drains on the repaint pass alone.
 		if ( fNewFloorTimer > 0 )
 		{
-			fNewFloorTimer -= Time.smoothDeltaTime;
+			if ( Event.current.type == EventType.Repaint )
+				fNewFloorTimer -= Time.smoothDeltaTime;
 
 			// WAVE BOX
 			myStyle.fontSize = 32;

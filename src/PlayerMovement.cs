@@ -483,6 +483,11 @@ public class PlayerMovement : BaseMans{
                 }
             }
         }
+        else if (lightningTarget != null)
+        {
+            lightningTarget = null;
+            HideFrustrationLightning();
+        }
     }
 
 

@@ -224,6 +224,14 @@ namespace UnityEngine {
 		public static void DrawTexture(Rect position, Texture image) { drawn.Add(new KeyValuePair<string, Rect>(image?.name, position)); }
 	}
 
+	public enum EventType { Repaint }
+
+	/// <summary>The GUI event that OnGUI handles: the stand-in sends each frame's OnGUI once, as the repaint pass.</summary>
+	public class Event {
+		public static readonly Event current = new Event();
+		public EventType type = EventType.Repaint;
+	}
+
 	public class GUIStyle {
 		public int fontSize;
 		public GUIStyleState normal = new GUIStyleState();
