@@ -32,7 +32,7 @@ public class BaseEnemy : BaseMans {
 		if(currentAiEnemyBehaviorState == AIEnemyBehaviorState.undefined) {
 			currentAiEnemyBehaviorState = DefaultAI;
 		}
-		died = (AudioClip)Resources.Load<AudioClip>("sounds/enemy_killed");
+		died = Resources.Load<AudioClip>("sounds/enemy_killed");
 	}
 	
 	// Update is called once per frame

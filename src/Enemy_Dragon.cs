@@ -68,7 +68,7 @@ public class Enemy_Dragon : BaseEnemy {
 		Vector2 vecAimDirection = new Vector2( bFacingRight? 1 : -1, 0);
 		
 		// Aim towards the player
-		Vector2 vecToPlayer = (Vector2)(playerScript.transform.position - this.transform.position);
+		Vector2 vecToPlayer = playerScript.transform.position - this.transform.position;
 		vecToPlayer.Normalize();
 		
 		vDirection = vecToPlayer;

@@ -41,7 +41,7 @@ public class LevelMaker : MonoBehaviour {
 	public GameObject MakeLevel(int _iLevelDifficulty, GameObject playerObject){
 		iLevelDifficulty = _iLevelDifficulty;
 		if (playerObject == null){
-			playerObject = GameObject.Instantiate(prefab_playermans) as GameObject;
+			playerObject = GameObject.Instantiate(prefab_playermans);
 			playerObject.name = "PlayerMans";
 			Object.DontDestroyOnLoad(playerObject);
 		}
@@ -145,7 +145,7 @@ public class LevelMaker : MonoBehaviour {
 		// The exit tile sits one step past the last marker at the final upper height, with the
 		// door 1.75 above it.
 		PlaceFloorPrefabAtLocation( new Vector3(iMileMarker+2, fYLevelUpperFloor, 0f), prefab_solidFloor, false, ref bPreviousUpperTileHoldsPlayerEnemy);
-		GameObject exitDoor = GameObject.Instantiate(prefab_exitDoor) as GameObject;
+		GameObject exitDoor = GameObject.Instantiate(prefab_exitDoor);
 		Vector3 exitDoorPosition = new Vector3(iMileMarker+2, fYLevelUpperFloor, 0f);
 		exitDoorPosition.y += 1.75f;
 		exitDoor.transform.position = exitDoorPosition;
@@ -243,7 +243,7 @@ public class LevelMaker : MonoBehaviour {
 	/// </summary>
 	void PlaceFloorPrefabAtLocation(Vector3 vLoc, GameObject prefabObject, bool bMaybeCrates, ref bool bPlacedSmallCrate){
 		bPlacedSmallCrate = false;
-		GameObject floorObject = GameObject.Instantiate(prefabObject) as GameObject;
+		GameObject floorObject = GameObject.Instantiate(prefabObject);
 		floorObject.transform.position = vLoc;
 		floorObject.layer = prefabObject.layer;
 		floorObject.transform.parent = transform;
@@ -252,8 +252,8 @@ public class LevelMaker : MonoBehaviour {
 			GameObject cratePrefabToUse = (Random.value < 0.2f) ? prefab_crate32 : prefab_crate16;
 			// Crates are left unparented, so they are not children of this object.
 			bPlacedSmallCrate = (cratePrefabToUse == prefab_crate16);
-			floorObject = GameObject.Instantiate(cratePrefabToUse) as GameObject;
-			float cubesize = (floorObject.GetComponent<BoxCollider2D>() as BoxCollider2D).size.y;
+			floorObject = GameObject.Instantiate(cratePrefabToUse);
+			float cubesize = floorObject.GetComponent<BoxCollider2D>().size.y;
 			// The crate's bottom rests 0.25 above the tile centre: a collider of height 1 puts its
 			// centre 0.75 up.
 			float desiredTopOffset = cubesize*0.5f + cratePositioningOffset;
@@ -261,7 +261,7 @@ public class LevelMaker : MonoBehaviour {
 			iterationLoc.y += desiredTopOffset;
 			floorObject.transform.position = iterationLoc;
 		}else if (bMaybeCrates && Random.value < 0.35f  &&  iMileMarker > MileMarkerSafetyRange){
-			GameObject prefNextDoor = GameObject.Instantiate(GetRandomDoor()) as GameObject;
+			GameObject prefNextDoor = GameObject.Instantiate(GetRandomDoor());
 			Vector3 iterationLoc = vLoc;
 			iterationLoc.y += 1.75f;
 			prefNextDoor.transform.position = iterationLoc;
@@ -287,10 +287,10 @@ public class LevelMaker : MonoBehaviour {
 		if (iMileMarker < MileMarkerSafetyRange){
 			return;
 		}
-		GameObject enemyObject = GameObject.Instantiate(enemyPrefab) as GameObject;
+		GameObject enemyObject = GameObject.Instantiate(enemyPrefab);
 		Vector3 enemyLoc = baddieLocation;
 		// Lifts the enemy so its collider bottom sits 0.55 above the tile centre.
-		enemyLoc.y += 0.55f + (enemyObject.GetComponent<BoxCollider2D>() as BoxCollider2D).size.y*0.5f;
+		enemyLoc.y += 0.55f + enemyObject.GetComponent<BoxCollider2D>().size.y*0.5f;
 		enemyObject.transform.position = enemyLoc;
 	}
 

@@ -602,7 +602,7 @@ public class PlayerMovement : BaseMans{
     /// </summary>
     public override void FireProjectile()
     {
-        GameObject newProject = (GameObject)GameObject.Instantiate(projectile_BasicShot);
+        GameObject newProject = GameObject.Instantiate(projectile_BasicShot);
         Vector3 shotOrigin = default(Vector3);
         Vector2 shotDirection = default(Vector2);
         GetShotOriginAndDirection(ref shotOrigin, ref shotDirection);
@@ -615,7 +615,7 @@ public class PlayerMovement : BaseMans{
 
         if (fFrustration >= 20f)
         {
-            newProject = (GameObject)GameObject.Instantiate(projectile_BasicShot);
+            newProject = GameObject.Instantiate(projectile_BasicShot);
             newProject.transform.position = shotOrigin;
             newProjectRef = newProject.GetComponent<Projectile>();
             newProjectRef.ProjectileLaunchWiggle = 0.2f;
@@ -625,7 +625,7 @@ public class PlayerMovement : BaseMans{
 
         if (fFrustration >= 40f)
         {
-            newProject = (GameObject)GameObject.Instantiate(projectile_BasicShot);
+            newProject = GameObject.Instantiate(projectile_BasicShot);
             newProject.transform.position = shotOrigin;
             newProjectRef = newProject.GetComponent<Projectile>();
             newProjectRef.ProjectileLaunchWiggle = 0.2f;
@@ -639,7 +639,7 @@ public class PlayerMovement : BaseMans{
             if (actualFrostdora == null)
             {
                 // Built once on first use and then reused, so only one fedora ever exists.
-                actualFrostdora = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Frostdora"));
+                actualFrostdora = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Frostdora"));
             }
 
             
@@ -665,7 +665,7 @@ public class PlayerMovement : BaseMans{
 
     public void GiveHealth(float fDelta)
     {
-        GameObject healParticle = (GameObject)GameObject.Instantiate(prefab_particleHealed);
+        GameObject healParticle = GameObject.Instantiate(prefab_particleHealed);
         healParticle.transform.position = transform.position;
         GameObject.Destroy(healParticle, 3f);
         myAudio.PlayOneShot(playerHealthUp);

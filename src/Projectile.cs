@@ -66,7 +66,7 @@ public class Projectile : MonoBehaviour {
     void OnCollisionEnter2D(Collision2D coll)
     {
         // Sometimes we ignore things.
-        if ((1 << coll.gameObject.layer & (int)ignoreCollisionWith.value) != 0)
+        if ((1 << coll.gameObject.layer & ignoreCollisionWith.value) != 0)
             return;
 
         BaseMans theGuy = coll.gameObject.GetComponent<BaseMans>();
