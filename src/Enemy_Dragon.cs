@@ -65,8 +65,6 @@ public class Enemy_Dragon : BaseEnemy {
 		vOrigin = this.transform.position;
 		vOrigin += (Vector3)ProjectileOriginOffset;
 		
-		Vector2 vecAimDirection = new Vector2( bFacingRight? 1 : -1, 0);
-		
 		// Aim towards the player
 		Vector2 vecToPlayer = playerScript.transform.position - this.transform.position;
 		vecToPlayer.Normalize();

@@ -54,8 +54,7 @@ public class Enemy_Paladin : BaseEnemy {
 				projBody.AddForce(vPrimaryDirection * (-200f - Random.value * 400f));
 				// Lay to rest.
 				projBody.gameObject.layer = LayerMask.NameToLayer("NoCollide");
-				GameObject goove = projBody.gameObject;
-				DestroyObject(goove, 3f);
+				DestroyObject(projBody.gameObject, 3f);
 				
 				myAudio.PlayOneShot(projectileBlock);
 				// False tells the caller that the hit did not count.

@@ -262,7 +262,6 @@ public class GUIManager : MonoBehaviour
 	{
 		// GUIStyle is a class, so changes to style reach the caller's object; the colour is put
 		// back below for that reason.
-		GUIStyle save = style;
 		Color oldColor = style.normal.textColor;
 		style.normal.textColor = outColor;
 
@@ -279,7 +278,5 @@ public class GUIManager : MonoBehaviour
 
 		style.normal.textColor = oldColor;
 		GUI.Label(position, text, style);
-
-		style = save;
 	}
 }

@@ -194,7 +194,6 @@ public class PlayerMovement : BaseMans{
     /// </summary>
     public override void FixedUpdate()
     {
-        bool bFellThroughPlatform = false;
         bool bHoldingDown = theInput.InputHeldThisTurn(InputTypes.down);
 
         // Player state updates.
@@ -209,7 +208,6 @@ public class PlayerMovement : BaseMans{
         {
             // Can only drop from the topmost jump.
             m_WhatIsGround = LayerMask.GetMask(new string[] { "Ground" });
-            bFellThroughPlatform = true;
         }
         else
         {
@@ -242,8 +240,7 @@ public class PlayerMovement : BaseMans{
 
     protected override bool UpdateGrounded()
     {
-        bool isGrounded = base.UpdateGrounded();
-        return isGrounded;
+        return base.UpdateGrounded();
     }
 
 
