@@ -17,7 +17,7 @@ public class BaseEnemy : BaseMans {
 	public float WalkingSpeedUnitsPerSecond = 4f;
 	public float TurnDelay = 0.75f;
 	public AIEnemyBehaviorState DefaultAI;
-	public AIEnemyBehaviorState currentAiEnemyBehaviorState = 0;
+	public AIEnemyBehaviorState currentAiEnemyBehaviorState = AIEnemyBehaviorState.undefined;
 	public bool CanRunAndAttack = false;
 	public float fStunTimer = 0;
 	protected float fTurnDelayTimer = 0;

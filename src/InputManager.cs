@@ -26,10 +26,10 @@ public class InputManager : MonoBehaviour
 
 	void Start()
 	{
-		// One slot per InputTypes value; these arrays assume that enum's values span 0..8.
-		commandsDown = new bool[9];
-		oldCommandsDown = new bool[9];
-		pressedThisFrameCommands = new bool[9];
+		// One slot per InputTypes value below MAX.
+		commandsDown = new bool[(int)InputTypes.MAX];
+		oldCommandsDown = new bool[(int)InputTypes.MAX];
+		pressedThisFrameCommands = new bool[(int)InputTypes.MAX];
 
 		commandQueue = new InputCommandRecord[iMaxQueuedCommands];
 	}
@@ -99,7 +99,7 @@ public class InputManager : MonoBehaviour
 		joystickX = Input.GetAxis("Horizontal");
 		joystickY = Input.GetAxis("Vertical");
 
-		for (int iCommandsPressed = 0; iCommandsPressed < 9; iCommandsPressed += 1)
+		for (int iCommandsPressed = 0; iCommandsPressed < (int)InputTypes.MAX; iCommandsPressed += 1)
 		{
 			commandsDown[iCommandsPressed] = false;
 			pressedThisFrameCommands[iCommandsPressed] = false;
@@ -130,7 +130,7 @@ public class InputManager : MonoBehaviour
 		commandsDown[(int)InputTypes.NO_INPUT] = bIdling;
 
 
-		for ( int i = 0; i < 9; i += 1)
+		for ( int i = 0; i < (int)InputTypes.MAX; i += 1)
 		{
 			if ( commandsDown[i] == true && oldCommandsDown[i] == false )
 			{
