@@ -63,7 +63,7 @@ public partial class BaseMans : MonoBehaviour {
 	public virtual void FixedUpdate() {
 	}
 	protected virtual bool UpdateGrounded() {
-		bool bHasMomentum = false;
+		bool bGrounded = false;
 		// Grounded when any ground-layer collider other than this one overlaps the GroundCheck
 		// circle; this also resets the jump counter.
 		var colliders = Physics2D.OverlapCircleAll(groundCollisionCircle.position, fGroundCheckRadius, m_WhatIsGround);
@@ -71,12 +71,12 @@ public partial class BaseMans : MonoBehaviour {
 		{
 			if(colliders[i].gameObject != gameObject)
 			{
-				bHasMomentum = true;
+				bGrounded = true;
 				iJumpCounter = 0;
 			}
 		}
 		
-		return bHasMomentum;
+		return bGrounded;
 	}
 	
 	protected virtual void SetState_Idle() {

@@ -95,21 +95,21 @@ public class Frostdora : MonoBehaviour
 
 	public void OnTriggerEnter2D( Collider2D coll )
 	{
-		BaseEnemy bEnemy = coll.gameObject.GetComponent<BaseEnemy>();
+		BaseEnemy hitEnemy = coll.gameObject.GetComponent<BaseEnemy>();
 		// Dying or already frozen enemies are skipped, so an enemy never carries two debuffs.
-		if ( bEnemy != null && bEnemy.currentAiEnemyBehaviorState != AIEnemyBehaviorState.dying_lol && bEnemy.currentAiEnemyBehaviorState != AIEnemyBehaviorState.frozen)
+		if ( hitEnemy != null && hitEnemy.currentAiEnemyBehaviorState != AIEnemyBehaviorState.dying_lol && hitEnemy.currentAiEnemyBehaviorState != AIEnemyBehaviorState.frozen)
 		{
 			GameObject debuffObject = Instantiate(prefab_frozenDebuff);
-			debuffObject.transform.position = bEnemy.transform.position;
+			debuffObject.transform.position = hitEnemy.transform.position;
 			// Parented so the debuff follows the enemy and is removed with it.
-			debuffObject.transform.parent = bEnemy.transform;
+			debuffObject.transform.parent = hitEnemy.transform;
 
 			// Set before AssignVictim; the debuff later restores DefaultAI, not the state held
 			// before freezing.
-			bEnemy.currentAiEnemyBehaviorState = AIEnemyBehaviorState.frozen;
+			hitEnemy.currentAiEnemyBehaviorState = AIEnemyBehaviorState.frozen;
 
 			FrozenDebuff fd = debuffObject.GetComponent<FrozenDebuff>();
-			fd.AssignVictim(bEnemy);
+			fd.AssignVictim(hitEnemy);
 
 			myAudio.PlayOneShot(freezeEnemy);
 		}

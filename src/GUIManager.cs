@@ -136,44 +136,44 @@ public class GUIManager : MonoBehaviour
 		// ETHICS BOX
 		GUI.Label(new Rect(200f, 4f, 100f, 32f), "Ethics:", myStyle);
 
-		bool bOffense = false;
-		bool bLost = false;
-		float fWarningRatio = 0f;
+		bool bChangeWasPositive = false;
+		bool bShowWarning = false;
+		float fRecentEthicsChange = 0f;
 		string sEthicsString;
 
-		sEthicsString = playerScript.GetEthicsStringFromScore(ref fWarningRatio, ref bOffense, ref bLost);
+		sEthicsString = playerScript.GetEthicsStringFromScore(ref fRecentEthicsChange, ref bChangeWasPositive, ref bShowWarning);
 
-		Color oldColor = Color.white;
-		// Losing ethics alternates the colour every half second between two red/yellow blends,
+		Color ethicsColor = Color.white;
+		// Low ethics alternates the colour every half second between two red/yellow blends,
 		// which reads as a blink.
-		if ( bLost )
+		if ( bShowWarning )
 		{
 			if ( fWarningTimer >= 0.5f )
 			{
-				oldColor = Color.Lerp(Color.red, Color.yellow, (fWarningRatio - 0.5f) / 0.5f);
+				ethicsColor = Color.Lerp(Color.red, Color.yellow, (fRecentEthicsChange - 0.5f) / 0.5f);
 			}
 			else
 			{
-				oldColor = Color.Lerp(Color.yellow, Color.red, (fWarningRatio) / 0.5f);
+				ethicsColor = Color.Lerp(Color.yellow, Color.red, (fRecentEthicsChange) / 0.5f);
 			}
 		}
-		else if ( fWarningRatio > 0 )
+		else if ( fRecentEthicsChange > 0 )
 		{
-			if ( bOffense )
+			if ( bChangeWasPositive )
 			{
-				// Cyan when the warning comes from offense, red otherwise; fWarningRatio 0 leaves
+				// Cyan after a recent gain, red after a recent loss; fRecentEthicsChange 0 leaves
 				// white.
-				oldColor = Color.Lerp(Color.white, Color.cyan, fWarningRatio);
+				ethicsColor = Color.Lerp(Color.white, Color.cyan, fRecentEthicsChange);
 			}
 			else
 			{
-				oldColor = Color.Lerp(Color.white, Color.red, fWarningRatio);
+				ethicsColor = Color.Lerp(Color.white, Color.red, fRecentEthicsChange);
 			}
 		}
 
 
 
-		myStyle.normal.textColor = oldColor;
+		myStyle.normal.textColor = ethicsColor;
 		GUI.Label(new Rect(200f, 32f, 100f, 32f), sEthicsString, myStyle);
 		// Reset because myStyle is shared with every label drawn after this.
 		myStyle.normal.textColor = Color.white;

@@ -118,9 +118,9 @@ public class InputManager : MonoBehaviour
 		bool bIdling = true;
 		// Walks the enum range from up to left and assumes the four directions sit
 		// together there.
-		for ( int checkFIDLE = (int)InputTypes.up; checkFIDLE <= (int)InputTypes.left; checkFIDLE += 1)
+		for ( int iDirection = (int)InputTypes.up; iDirection <= (int)InputTypes.left; iDirection += 1)
 		{
-			if ( commandsDown[checkFIDLE] == true)
+			if ( commandsDown[iDirection] == true)
 			{
 				bIdling = false;
 			}

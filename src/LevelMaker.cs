@@ -54,8 +54,8 @@ public class LevelMaker : MonoBehaviour {
 		float fYLevelDownFloor = fYLevelUpperFloor + 5f;
 		iMileMarker = 0;
 		bool bJustPoppedUpOnNextTile = false;
-		bool bPreviousUpperTileHoldsPlayerEnemy = false;
-		bool bPreviousTileHoldsPlayerEnemy = false;
+		bool bPreviousUpperTileHoldsSmallCrate = false;
+		bool bPreviousLowerTileHoldsSmallCrate = false;
 
 		GameObject enemyPrefabToUse = null;
 
@@ -66,7 +66,7 @@ public class LevelMaker : MonoBehaviour {
 		Debug.Log("Making new floor!");
 
 		for (int i=0; i<20; ++i){
-			PlaceFloorPrefabAtLocation(new Vector3(-2f, fNextPropSpawnY, 0f), prefab_changeUp, false, ref bPreviousUpperTileHoldsPlayerEnemy);
+			PlaceFloorPrefabAtLocation(new Vector3(-2f, fNextPropSpawnY, 0f), prefab_changeUp, false, ref bPreviousUpperTileHoldsSmallCrate);
 			fNextPropSpawnY += 2f;
 		}
 
@@ -77,7 +77,7 @@ public class LevelMaker : MonoBehaviour {
 			enemyPrefabToUse = null;
 			// The crate flag from the previous upper tile raises the chance of a ranger-type enemy
 			// to one in two.
-			if (bPreviousUpperTileHoldsPlayerEnemy && Random.value < 0.5f){
+			if (bPreviousUpperTileHoldsSmallCrate && Random.value < 0.5f){
 				enemyPrefabToUse = GetRangerTypeBasedOnMileMarker();
 			}else if (Random.value < 0.2f){
 				enemyPrefabToUse = GetRandomEnemy();
@@ -86,17 +86,17 @@ public class LevelMaker : MonoBehaviour {
 			// A pop-up set on the previous tile raises the floor by 2 here and cancels the drop
 			// this tile.
 			if (bJustPoppedUpOnNextTile){
-				PlaceFloorPrefabAtLocation(new Vector3(i, fYLevelUpperFloor, 0f), prefab_solidFloor, false, ref bPreviousUpperTileHoldsPlayerEnemy);
-				PlaceFloorPrefabAtLocation(new Vector3(i, fYLevelUpperFloor+1.25f, 0f), prefab_changeUp, false, ref bPreviousUpperTileHoldsPlayerEnemy);
+				PlaceFloorPrefabAtLocation(new Vector3(i, fYLevelUpperFloor, 0f), prefab_solidFloor, false, ref bPreviousUpperTileHoldsSmallCrate);
+				PlaceFloorPrefabAtLocation(new Vector3(i, fYLevelUpperFloor+1.25f, 0f), prefab_changeUp, false, ref bPreviousUpperTileHoldsSmallCrate);
 				fYLevelUpperFloor += 2f;
 				bIncrementDoesNotDrop = true;
 				bJustPoppedUpOnNextTile = false;
 			}else if (Random.value <= 0.08f && iMileMarker > MileMarkerSafetyRange){	// pop!
-				PlaceFloorPrefabAtLocation(new Vector3(i, fYLevelUpperFloor-0.75f, 0f), prefab_changeUp, false, ref bPreviousUpperTileHoldsPlayerEnemy);
+				PlaceFloorPrefabAtLocation(new Vector3(i, fYLevelUpperFloor-0.75f, 0f), prefab_changeUp, false, ref bPreviousUpperTileHoldsSmallCrate);
 				fYLevelUpperFloor -= 2f;
-				PlaceFloorPrefabAtLocation(new Vector3(i, fYLevelUpperFloor, 0f), prefab_solidFloor, false, ref bPreviousUpperTileHoldsPlayerEnemy);
+				PlaceFloorPrefabAtLocation(new Vector3(i, fYLevelUpperFloor, 0f), prefab_solidFloor, false, ref bPreviousUpperTileHoldsSmallCrate);
 			}else{
-				PlaceFloorPrefabAtLocation(new Vector3(i, fYLevelUpperFloor, 0f), prefab_solidFloor, true, ref bPreviousUpperTileHoldsPlayerEnemy);
+				PlaceFloorPrefabAtLocation(new Vector3(i, fYLevelUpperFloor, 0f), prefab_solidFloor, true, ref bPreviousUpperTileHoldsSmallCrate);
 			}
 			if (enemyPrefabToUse != null){
 				PlaceEnemyPrefabAtLocation(new Vector3(i, fYLevelUpperFloor, 0f), enemyPrefabToUse);
@@ -114,7 +114,7 @@ public class LevelMaker : MonoBehaviour {
 			}
 
 			enemyPrefabToUse = null;
-			if (bPreviousTileHoldsPlayerEnemy && Random.value < 0.2f){
+			if (bPreviousLowerTileHoldsSmallCrate && Random.value < 0.2f){
 				enemyPrefabToUse = GetRangerTypeBasedOnMileMarker();
 			}else if (Random.value < 0.05f){
 				enemyPrefabToUse = GetRandomEnemy();
@@ -125,8 +125,8 @@ public class LevelMaker : MonoBehaviour {
 				floorPref = prefab_dropFloor;
 			}
 			// Crates and doors go only on solid lower tiles, so a drop tile never gets them.
-			bool bDrops = (floorPref != prefab_dropFloor);
-			PlaceFloorPrefabAtLocation(floorLoc, floorPref, bDrops, ref bPreviousTileHoldsPlayerEnemy);
+			bool bMaybeCrates = (floorPref != prefab_dropFloor);
+			PlaceFloorPrefabAtLocation(floorLoc, floorPref, bMaybeCrates, ref bPreviousLowerTileHoldsSmallCrate);
 			if (enemyPrefabToUse != null){
 				PlaceEnemyPrefabAtLocation(floorLoc, enemyPrefabToUse);
 			}
@@ -144,7 +144,7 @@ public class LevelMaker : MonoBehaviour {
 		fNextPropSpawnY = fYLevelUpperFloor + 0.75f;
 		// The exit tile sits one step past the last marker at the final upper height, with the
 		// door 1.75 above it.
-		PlaceFloorPrefabAtLocation( new Vector3(iMileMarker+2, fYLevelUpperFloor, 0f), prefab_solidFloor, false, ref bPreviousUpperTileHoldsPlayerEnemy);
+		PlaceFloorPrefabAtLocation( new Vector3(iMileMarker+2, fYLevelUpperFloor, 0f), prefab_solidFloor, false, ref bPreviousUpperTileHoldsSmallCrate);
 		GameObject exitDoor = GameObject.Instantiate(prefab_exitDoor);
 		Vector3 exitDoorPosition = new Vector3(iMileMarker+2, fYLevelUpperFloor, 0f);
 		exitDoorPosition.y += 1.75f;
@@ -159,7 +159,7 @@ public class LevelMaker : MonoBehaviour {
 		// finish level w/fun balloons
 		for (int i=0; i<20; ++i){
 			// Props rise from just above the exit height, two tiles past the last marker.
-			PlaceFloorPrefabAtLocation(new Vector3(iMileMarker+4, fNextPropSpawnY, 0f), prefab_changeUp, false, ref bPreviousUpperTileHoldsPlayerEnemy);
+			PlaceFloorPrefabAtLocation(new Vector3(iMileMarker+4, fNextPropSpawnY, 0f), prefab_changeUp, false, ref bPreviousUpperTileHoldsSmallCrate);
 			fNextPropSpawnY += 2f;
 		}
 
@@ -179,14 +179,14 @@ public class LevelMaker : MonoBehaviour {
 	/// 0.3.
 	/// </summary>
 	GameObject GetRangerTypeBasedOnMileMarker(){
-		GameObject mooseEnemyObject;
+		GameObject rangerTypeEnemy;
 		if (iLevelDifficulty > 4){
-			mooseEnemyObject = prefab_sharpshooterEnemy;
+			rangerTypeEnemy = prefab_sharpshooterEnemy;
 		}else{
-			mooseEnemyObject = prefab_rangerEnemy;
+			rangerTypeEnemy = prefab_rangerEnemy;
 		}
 		if (iMileMarker < 100 || iLevelDifficulty < 3){
-			return mooseEnemyObject;
+			return rangerTypeEnemy;
 		}
 		float fMarkerChanceValue = (iMileMarker-100)/100f;
 		if (fMarkerChanceValue > 0.5f){
@@ -195,7 +195,7 @@ public class LevelMaker : MonoBehaviour {
 		if (Random.value < fMarkerChanceValue){
 			return prefab_harrierEnemy;
 		}else{
-			return mooseEnemyObject;
+			return rangerTypeEnemy;
 		}
 	}
 
@@ -261,11 +261,11 @@ public class LevelMaker : MonoBehaviour {
 			iterationLoc.y += desiredTopOffset;
 			floorObject.transform.position = iterationLoc;
 		}else if (bMaybeCrates && Random.value < 0.35f  &&  iMileMarker > MileMarkerSafetyRange){
-			GameObject prefNextDoor = GameObject.Instantiate(GetRandomDoor());
+			GameObject doorObject = GameObject.Instantiate(GetRandomDoor());
 			Vector3 iterationLoc = vLoc;
 			iterationLoc.y += 1.75f;
-			prefNextDoor.transform.position = iterationLoc;
-			prefNextDoor.transform.parent = transform;
+			doorObject.transform.position = iterationLoc;
+			doorObject.transform.parent = transform;
 		}
 	}
 
